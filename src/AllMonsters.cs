@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AllMonsters : MonoBehaviour {
+  public MonsterStatus[] allMonsters;
+
+  void Awake() {
+    DontDestroyOnLoad(this.gameObject);
+  }
+}
