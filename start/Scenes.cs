@@ -135,6 +135,7 @@ public static class Scenes
 	{
 		MapMainScript m = Go("Map").AddComponent<MapMainScript>();
 		Transform map = Go("MapImage", m.transform).transform;
+		map.localPosition = new Vector3(1620, 0);
 		for (int i = 0; i < 5; i++)
 		{
 			Go("Background", map);
@@ -241,7 +242,7 @@ public static class Scenes
 		player.imgShield = Img(playerGo.transform, "PlayerShield");
 		player.gameControll = gc;
 		gc.trEffectInPlayer = Go("Effects", playerGo.transform).transform;
-		player.txtLevel = Txt(t, "Level");
+		player.txtLevel = Txt(t, "PlayerLevel");
 		player.barScriptExperience = Bar(t, "Experience");
 
 		GameObject monsterGo = Go("Monster", t, tag: "Monster");
