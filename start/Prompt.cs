@@ -71,23 +71,16 @@ public static class Prompt
 		return Screen();
 	}
 
-	static IEnumerable<GameObject> Shown(GameObject g)
-	{
-		return g.activeSelf
-			? new[] { g }.Concat(Enumerable.Range(0, g.transform.childCount).SelectMany(i => Shown(g.transform.GetChild(i).gameObject)))
-			: Enumerable.Empty<GameObject>();
-	}
-
 	static IEnumerable<PromptButton> Buttons()
 	{
-		return SceneManager.Roots.ToList().SelectMany(Shown).Select(g => g.GetComponent<PromptButton>()).Where(b => b != null && b.Pressable);
+		return SceneManager.ActiveObjects().Select(g => g.GetComponent<PromptButton>()).Where(b => b != null && b.Pressable);
 	}
 
 	// The scene, every shown Text, every shown Image with a sprite, and the buttons that can be pressed.
 	public static string Screen()
 	{
 		var screen = new StringBuilder("== " + SceneManager.loadedIndex + " " + sceneNames[SceneManager.loadedIndex] + " ==\n");
-		foreach (GameObject g in SceneManager.Roots.ToList().SelectMany(Shown))
+		foreach (GameObject g in SceneManager.ActiveObjects())
 		{
 			Text text = g.GetComponent<Text>();
 			Image image = g.GetComponent<Image>();

@@ -29,9 +29,6 @@ namespace UnityEngine.SceneManagement
 			builders[sceneBuildIndex] = build;
 		}
 
-		// The root objects of the loaded scene and the kept ones, in the order they were made.
-		public static IEnumerable<GameObject> Roots => roots;
-
 		// Takes a new object out of every scene: it is never woken or updated, only cloned.
 		public static void Prefab(GameObject go)
 		{
@@ -100,7 +97,8 @@ namespace UnityEngine.SceneManagement
 			return LoadPending();
 		}
 
-		internal static IEnumerable<GameObject> ActiveObjects()
+		// The active objects of the loaded scene and the kept ones, each root's depth first, in the order made.
+		public static IEnumerable<GameObject> ActiveObjects()
 		{
 			return roots.ToList().SelectMany(Active);
 		}

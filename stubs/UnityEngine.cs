@@ -130,15 +130,11 @@ namespace UnityEngine
 		static T Find<T>(GameObject g) where T : Component
 		{
 			T found = g.GetComponent<T>();
-			foreach (Transform child in g.transform.children)
+			for (int i = 0; found == null && i < g.transform.childCount; i++)
 			{
-				if (found != null)
+				if (g.transform.GetChild(i).gameObject.activeSelf)
 				{
-					break;
-				}
-				if (child.gameObject.activeSelf)
-				{
-					found = Find<T>(child.gameObject);
+					found = Find<T>(g.transform.GetChild(i).gameObject);
 				}
 			}
 			return found;
