@@ -23,7 +23,7 @@ namespace UnityEngine
 		static GameObject Clone(GameObject source, Transform parent)
 		{
 			var copy = new GameObject(source.name, parent) { tag = source.tag };
-			copy.SetActiveSilently(source.activeSelf);
+			copy.SetActive(source.activeSelf);
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localScale = source.transform.localScale;
 			foreach (Component c in source.components.Where(c => !(c is Transform)))
@@ -90,11 +90,6 @@ namespace UnityEngine
 		public bool activeSelf => active;
 
 		public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-
-		internal void SetActiveSilently(bool value)
-		{
-			active = value;
-		}
 
 		public void SetActive(bool value)
 		{
