@@ -9,10 +9,10 @@ public class MapFightTests
 
 	static int Shown(string screen, string name) => int.Parse(Regex.Match(screen, name + @": (\d+)").Groups[1].Value);
 
-	static Game Fight(int seed, params string[] save)
+	static Game Fight(params string[] save)
 	{
 		var game = new Game();
-		game.Restart(seed, save.Concat(new[] { "Tutorial=3" }).ToArray());
+		game.Restart(1, save.Concat(new[] { "Tutorial=3" }).ToArray());
 		game.Do("wait 1", "Play", "Fight");
 		return game;
 	}
@@ -56,7 +56,7 @@ public class MapFightTests
 	[Fact]
 	public void TheFightRunsByItselfAndTapHits()
 	{
-		using var game = Fight(1, "CurLife=45");
+		using var game = Fight("CurLife=45");
 		string fight = game.Do("wait 3");
 		Assert.Contains("Life: 43/45\n", fight);
 		Assert.True(Shown(fight, "MonsterLife") < 30);
@@ -68,7 +68,7 @@ public class MapFightTests
 	[Fact]
 	public void CriticalsRaiseAndDefenceLowersTheDamage()
 	{
-		using var game = Fight(1, "CurLife=45", "CritcChance=1000", "CritcMultiply=100", "DefenseChance=200", "Defense=200");
+		using var game = Fight("CurLife=45", "CritcChance=1000", "CritcMultiply=100", "DefenseChance=200", "Defense=200");
 		Assert.Contains("DamageOnPlayer: 0\n", game.Do("wait 1.7"));
 		Assert.Contains("Life: 45/45\n", game.Screen);
 		Assert.True(Shown(game.Do("Tap"), "DamageOnMonster") >= 10);
@@ -77,7 +77,7 @@ public class MapFightTests
 	[Fact]
 	public void AKillPaysCountsTheTaskGivesExpAndBringsANewMonster()
 	{
-		using var game = Fight(1, strong);
+		using var game = Fight(strong);
 		string fight = game.Do("Tap");
 		Assert.Contains("Experience: 26/50\n", fight);
 		Assert.Contains("MonsterLife: 30/30\n", fight);
@@ -91,7 +91,7 @@ public class MapFightTests
 	[Fact]
 	public void LevelUpPausesForThreePointsWithinTheCaps()
 	{
-		using var game = Fight(1, strong.Append("Agility=99").ToArray());
+		using var game = Fight(strong.Append("Agility=99").ToArray());
 		string panel = game.Do("Tap", "Tap");
 		Assert.Contains("Points: Atributes: 3\n", panel);
 		Assert.DoesNotContain("+ 2", panel);
@@ -112,9 +112,7 @@ public class MapFightTests
 	[Fact]
 	public void ADropOpensItsPanelWithTheItemsNewLevel()
 	{
-		using var game = new Game();
-		game.Restart(1, strong.Concat(new[] { "Level=3", "Sword1=1", "CurFase=1" }).ToArray());
-		game.Do("wait 1", "Play", "Fight");
+		using var game = Fight(strong.Concat(new[] { "Level=3", "Sword1=1", "CurFase=1" }).ToArray());
 		string panel = game.Until("Tap", "New", 1000);
 		Assert.Contains("NewSwordPicture: [Iron Sword]\nNewSword: Iron Sword\nLevel: 2\nAttack: 1-11\nMinimum Level: 1\nDrop Rate: 3.75%\n", panel);
 		Assert.DoesNotContain("DamageOn", game.Do("wait 1", "Tap"));
@@ -125,7 +123,7 @@ public class MapFightTests
 	[Fact]
 	public void PotionsHealAndCountDownUntilNoneIsLeft()
 	{
-		using var game = Fight(1, "Level=100", "CurLife=10", "QtdPot1=1", "QtdPot2=1", "QtdPot3=1");
+		using var game = Fight("Level=100", "CurLife=10", "QtdPot1=1", "QtdPot2=1", "QtdPot3=1");
 		Assert.Contains("Life: 510/3015\n", game.Do("Potion 1"));
 		Assert.Contains("Life: 2010/3015\n", game.Do("Potion 2"));
 		string fight = game.Do("Potion 0");
@@ -137,7 +135,7 @@ public class MapFightTests
 	[Fact]
 	public void TheSkillBlocksTheNextLevelHitsOnceCooledDown()
 	{
-		using var game = Fight(1, "Level=2", "CurLife=75");
+		using var game = Fight("Level=2", "CurLife=75");
 		string fight = game.Do("Skill");
 		Assert.Contains("SkillEye: [Eye closed]\nSkillCharges: x2\n", fight);
 		Assert.Contains("SkillCharges: x1\n", game.Do("wait 1.5"));
@@ -151,7 +149,7 @@ public class MapFightTests
 	[Fact]
 	public void DeathListsThePenaltyRefillsLifeAndGoesBackToTheMap()
 	{
-		using var game = Fight(1, "CurLife=1", "Coins=100", "Experience=30");
+		using var game = Fight("CurLife=1", "Coins=100", "Experience=30");
 		string dead = game.Do("wait 1.5");
 		Assert.Contains("Dead: PENALITY:\n-YOU LOSE YOUR EXP PROGRESS\n-YOU LOSE 25% OF TOTAL COINS\n", dead);
 		Assert.Contains("Life: 45/45\n", dead);
