@@ -18,6 +18,9 @@ public class PromptButton : MonoBehaviour
 	public bool Pressable => gameObject.activeInHierarchy && (GetComponent<Image>() == null || GetComponent<Image>().enabled);
 }
 
+// Marks a panel that, while shown, covers the rest of its scene: only the buttons on it can be pressed.
+public class PromptPanel : MonoBehaviour { }
+
 public static class Prompt
 {
 	static readonly string[] sceneNames = { "Logo", "Menu", "Map", "Fight", "Inventory", "Shop", "Info", "Tasks" };
@@ -45,7 +48,12 @@ public static class Prompt
 		line = line.Trim();
 		if (line.StartsWith("wait "))
 		{
-			int frames = (int)Math.Round(float.Parse(line.Substring(5), CultureInfo.InvariantCulture) / SceneManager.frameTime);
+			if (!float.TryParse(line.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+			{
+				Console.WriteLine("Can't read the line: " + line);
+				return Screen();
+			}
+			int frames = (int)Math.Round(seconds / SceneManager.frameTime);
 			for (int i = 0; i < frames; i++)
 			{
 				SceneManager.Step();
@@ -71,10 +79,16 @@ public static class Prompt
 		return Screen();
 	}
 
+	// Where panels are shown, the one made last lies on top, as Unity draws later siblings over earlier ones.
 	static IEnumerable<PromptButton> Buttons()
 	{
-		return SceneManager.ActiveObjects().Select(g => g.GetComponent<PromptButton>()).Where(b => b != null && b.Pressable);
+		List<GameObject> shown = SceneManager.ActiveObjects().ToList();
+		GameObject panel = shown.LastOrDefault(g => g.GetComponent<PromptPanel>() != null);
+		return shown.Where(g => panel == null || On(g.transform, panel.transform))
+			.Select(g => g.GetComponent<PromptButton>()).Where(b => b != null && b.Pressable);
 	}
+
+	static bool On(Transform t, Transform panel) => t != null && (t == panel || On(t.parent, panel));
 
 	// The scene, every shown Text, every shown Image with a sprite, and the buttons that can be pressed.
 	public static string Screen()

@@ -180,6 +180,7 @@ public static class Scenes
 	static LevelUpScript LevelUpPanel(Transform parent, GameControll gameControll, bool isGame)
 	{
 		LevelUpScript l = Go("LevelUp", parent, false).AddComponent<LevelUpScript>();
+		l.gameObject.AddComponent<PromptPanel>();
 		l.gameControll = gameControll;
 		l.textTitle = Txt(l.transform, "Points");
 		l.textAtributes = Txt(l.transform, "Atributes");
@@ -202,6 +203,7 @@ public static class Scenes
 	static GetNewItem ItemPanel(Transform parent, string name, GameControll gc)
 	{
 		GetNewItem item = Go(name, parent, false).AddComponent<GetNewItem>();
+		item.gameObject.AddComponent<PromptPanel>();
 		item.img = Img(item.transform, name + "Picture");
 		item.textCurItem = Txt(item.transform, name);
 		Btn(item.transform, "OK", () =>
@@ -286,10 +288,12 @@ public static class Scenes
 		gc.getNewItemShield = ItemPanel(t, "NewShield", gc);
 
 		gc.goDead = Go("Dead", t, false);
+		gc.goDead.AddComponent<PromptPanel>();
 		Txt(gc.goDead.transform, "Dead");
 		Btn(gc.goDead.transform, "OK", () => gc.Leave(2));
 
 		gc.goAd = Go("Ad", t, false);
+		gc.goAd.AddComponent<PromptPanel>();
 		Transform box = Go("AdBox", gc.goAd.transform).transform;
 		Txt(box, "AdTitle", "FREE CRYSTAL");
 		Txt(box, "AdMessage", "Watch a video to get 1 crystal");

@@ -7,6 +7,8 @@ public class LaunchTests
 	{
 		using var game = new Game();
 		Assert.Contains("Buttons: GoMain", game.Screen);
+		Assert.Equal(game.Screen, game.Do("wait 1s"));
+		Assert.Contains("Can't read the line: wait 1s", game.Log);
 		string menu = game.Do("wait 1");
 		Assert.Contains("== 1 Menu ==", menu);
 		Assert.Contains("Atributes: Level: 1\n", menu);

@@ -100,7 +100,7 @@ public class MapFightTests
 		Assert.DoesNotContain("Exit", game.Do("+ 0", "+ 0"));
 		Assert.Contains("Exit", game.Do("+ 1"));
 		Assert.DoesNotContain("Exit", game.Do("- 1"));
-		string fight = game.Do("+ 1", "Tap", "Exit");
+		string fight = game.Do("+ 1", "Exit");
 		Assert.DoesNotContain("Points", fight);
 		Assert.Contains("PlayerLevel: Level: 2\n", fight);
 		Assert.Contains("Life: 105/105\n", fight);
@@ -115,9 +115,28 @@ public class MapFightTests
 		using var game = Fight(strong.Concat(new[] { "Level=3", "Sword1=1", "CurFase=1" }).ToArray());
 		string panel = game.Until("Tap", "New", 1000);
 		Assert.Contains("NewSwordPicture: [Iron Sword]\nNewSword: Iron Sword\nLevel: 2\nAttack: 1-11\nMinimum Level: 1\nDrop Rate: 3.75%\n", panel);
-		Assert.DoesNotContain("DamageOn", game.Do("wait 1", "Tap"));
+		Assert.DoesNotContain("DamageOn", game.Do("wait 1"));
 		Assert.DoesNotContain("New", game.Do("OK"));
 		Assert.Contains("DamageOnMonster", game.Do("Tap"));
+	}
+
+	// A level-up and a drop on one kill: the drop's panel, made later, lies on top; each covers the fight until it closes.
+	[Fact]
+	public void AShownPanelTakesThePressesUntilItCloses()
+	{
+		using var game = new Game();
+		game.Restart(4, strong.Concat(new[] { "Level=3", "CurFase=1", "Experience=199" }).ToArray());
+		string panels = game.Do("wait 1", "Play", "Fight", "Tap");
+		Assert.Contains("Points: Atributes: 3\n", panels);
+		Assert.Contains("NewSword: Iron Sword\n", panels);
+		Assert.EndsWith("Buttons: OK\n", panels);
+		game.Do("Leave", "+ 0");
+		Assert.Contains("No button to press: Leave", game.Log);
+		Assert.EndsWith("Buttons: + 0, - 0, + 1, - 1, + 2, - 2, + 3, - 3, + 4, - 4, + 5, - 5, + 6, - 6\n", game.Do("OK", "Leave"));
+		Assert.Contains("Points: Atributes: 3\n", game.Screen);
+		Assert.EndsWith("Skill, Leave\n", game.Do("+ 0", "+ 0", "+ 0", "Exit"));
+		Assert.Contains("== 2 Map ==", game.Do("Leave"));
+		Assert.Equal("5", game.Saved["Strength"]);
 	}
 
 	[Fact]
@@ -177,7 +196,7 @@ public class MapFightTests
 		game.Do("wait 600", "Play", "Fight", "wait 14");
 		string ad = game.Until("Tap", "AdTitle");
 		Assert.Contains("AdTitle: FREE CRYSTAL\nAdMessage: Watch a video to get 1 crystal\n", ad);
-		Assert.Contains("Watch, Close, Leave", ad);
+		Assert.Contains("Buttons: Watch, Close\n", ad);
 		string reward = game.Do("Watch");
 		Assert.Contains("shown: rewardedVideo", game.Log);
 		Assert.Contains("Crystals: 1\n", reward);

@@ -16,7 +16,7 @@ public class TaskTutorialTests
 		string panel = game.Do("GetReward 3");
 		Assert.Contains("Name: Bat\nProgress: (100/100)\nMonsterPicture: [Bat]\nDone: DONE\n", panel);
 		Assert.Contains("Points: Atributes: 5\n", panel);
-		game.Do("+ 1", "+ 1", "+ 1", "+ 1", "+ 1");
+		game.Do("Back", "+ 1", "+ 1", "+ 1", "+ 1", "+ 1");
 		Assert.Contains("Buttons: Back", game.Do("Exit"));
 		Assert.DoesNotContain("TasksReady", game.Do("Back"));
 		Assert.Equal(new[] { "101", "6" }, new[] { game.Saved["MonsterTask3"], game.Saved["Vitality"] });
