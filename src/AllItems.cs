@@ -11,7 +11,7 @@ public class AllItems : MonoBehaviour
             Instance = this;
             DontDestroyOnLoad(this.gameObject);
         } else {
-            Destroy(this);
+            Destroy(this.gameObject);
         }
     }
 }

@@ -2,8 +2,14 @@ using UnityEngine;
 
 public class AllMonsters : MonoBehaviour {
   public MonsterStatus[] allMonsters;
+  public static AllMonsters Instance;
 
   void Awake() {
-    DontDestroyOnLoad(this.gameObject);
+    if(Instance == null) {
+      Instance = this;
+      DontDestroyOnLoad(this.gameObject);
+    } else {
+      Destroy(this.gameObject);
+    }
   }
 }

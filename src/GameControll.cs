@@ -210,7 +210,7 @@ public class GameControll : MonoBehaviour {
     public void OnLevelUpUnPause() {
         onLevelUp = false;
 		player.InitExpBar();
-		if(getNewItem.gameObject.activeSelf == false){
+		if(getNewItem.gameObject.activeSelf == false && getNewItemShield.gameObject.activeSelf == false){
 			
 			UnPauseGame();
 		}

@@ -17,8 +17,8 @@ public class LevelUpScript : MonoBehaviour
 	}
 	public void OnLevelUp(int qtd)
 	{		
-		this.qtd = qtd;
-		atributos = qtd;
+		atributos += qtd;
+		this.qtd = atributos;
 		strength = 0; vitality = 0; agility = 0; defense = 0; defenseChance = 0; critcChance = 0; critcMultiply = 0;
 
 		btnExit.SetActive(false);

@@ -19,8 +19,8 @@ public class Life
 		curLife += qtd;
 		if (curLife >= totalLife)
 		{
+			excesso = curLife - totalLife;
 			curLife = totalLife;
-			excesso = totalLife - curLife;
 			return true;
 		}
 		excesso = 0;

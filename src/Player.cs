@@ -69,7 +69,7 @@ public class Player : MonoBehaviour {
 
 	public int GetShieldDefense()
 	{
-		return UnityEngine.Random.Range(0, allItems.allShields[playerAtributes.curShield].defense + 5 * allItems.allShields[playerAtributes.curShield].level - 1);
+		return UnityEngine.Random.Range(0, allItems.allShields[playerAtributes.curShield].defense + 5 * (playerAtributes.shields[playerAtributes.curShield] - 1));
 	}
 
 	public bool GainExp(long exp)
@@ -77,11 +77,14 @@ public class Player : MonoBehaviour {
 		playerAtributes.experience += exp;
 		if (barScriptExperience.Heal(exp))
 		{
+			long excesso = barScriptExperience.life.excesso;
+			playerAtributes.experience -= excesso;
 			playerAtributes.level++;
+			barScriptExperience.InitLife(GetExpLevel(playerAtributes.level+1), playerAtributes.experience, GetExpLevel(playerAtributes.level));
 			gameControll.OnLevelUpPause();
 
-			if (barScriptExperience.life.excesso > 0)
-				GainExp(barScriptExperience.life.excesso);
+			if (excesso > 0)
+				GainExp(excesso);
 			return true;
 		}
 		return false;

@@ -40,7 +40,8 @@ public class PlayerAtributes : MonoBehaviour
         allMonsters = GameObject.FindGameObjectWithTag("AllMonsters").GetComponent<AllMonsters>();
         if (Instance != null)
         {
-            Destroy(this);
+            Destroy(gameObject);
+            return;
         }
         else
         {

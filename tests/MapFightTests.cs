@@ -7,7 +7,8 @@ public class MapFightTests
 	// Past the tutorial, with the best sword: a tap kills any monster of the first phases.
 	static readonly string[] strong = { "Tutorial=3", "Sword15=1", "CurSword=15" };
 
-	static int Shown(string screen, string name) => int.Parse(Regex.Match(screen, name + @": (\d+)").Groups[1].Value);
+	// The newest text of that name: a clone made later prints later.
+	static int Shown(string screen, string name) => int.Parse(Regex.Matches(screen, name + @": (\d+)").Last().Groups[1].Value);
 
 	static Game Fight(params string[] save)
 	{
@@ -63,6 +64,9 @@ public class MapFightTests
 		int life = Shown(fight, "MonsterLife");
 		fight = game.Do("Tap");
 		Assert.Equal(life - Shown(fight, "DamageOnMonster"), Shown(fight, "MonsterLife"));
+		// The wooden shield at level 20 (Defense: 96 in the inventory) stops the slime's hits of 1.
+		game.Restart(1, "CurLife=45", "Shield0=20");
+		Assert.Contains("Life: 45/45\n", game.Do("wait 1", "Play", "Fight", "wait 3"));
 	}
 
 	[Fact]
@@ -107,6 +111,13 @@ public class MapFightTests
 		Assert.Contains("MonsterLife: 30/30\n", fight);
 		game.Do("Leave");
 		Assert.Equal(new[] { "4", "3", "100" }, new[] { game.Saved["Strength"], game.Saved["Vitality"], game.Saved["Agility"] });
+		// A beetle's 234 exp from level 1 passes the marks of levels 2, 3 and 4: three levels, their points together.
+		game.Restart(1, "Level=1", "Experience=0", "CurFase=2");
+		game.Do("wait 1", "Play", "Fight");
+		panel = game.Until("Tap", "Points");
+		Assert.Contains("Points: Atributes: 9\nAtributes: Level: 4\n", panel);
+		fight = game.Do(Enumerable.Repeat("+ 0", 9).Append("Exit").ToArray());
+		Assert.Contains("PlayerLevel: Level: 4\nExperience: 234/400\n", fight);
 	}
 
 	[Fact]

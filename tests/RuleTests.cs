@@ -12,6 +12,7 @@ public class RuleTests
 		Assert.Equal(0.8f, life.GetPercent());
 		Assert.False(life.Heal(5));
 		Assert.True(life.Heal(50));
+		Assert.Equal(45, life.excesso);
 		Assert.Equal(100, life.curLife);
 		Assert.False(life.TakeDamage(99));
 		Assert.True(life.TakeDamage(5));
