@@ -4,10 +4,10 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 public class AdManager : MonoBehaviour {
-	public static AdManager Instantiate;
+	public static AdManager Instance;
 
     void Awake() {
-        Instantiate = this;
+        Instance = this;
     }
 
 	void HandleAdResult(ShowResult result) {

@@ -365,7 +365,7 @@ public class GameControll : MonoBehaviour {
 	}
 
 	public void ShowRewardAd() {
-		AdManager.Instantiate.ShowRewardedAd();
+		AdManager.Instance.ShowRewardedAd();
 	}
 
 	public void GetCrystal(bool result) {

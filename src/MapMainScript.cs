@@ -49,7 +49,7 @@ public class MapMainScript : MonoBehaviour {
 		mapSave.qtdXFase++;
 		if (mapSave.qtdXFase > 3)
 		{
-			AdManager.Instantiate.ShowVideoAd();
+			AdManager.Instance.ShowVideoAd();
 			mapSave.qtdXFase = 0;
 		}
 	}
