@@ -52,7 +52,7 @@ public class LeaderboardScript : MonoBehaviour
     }
     public void UpdateMyScore()
     {
-        Social.ReportScore(playerAtributes.level, "LEADERBOARD_ID_PLACEHOLDER",(bool success) =>
+        Social.ReportScore(playerAtributes.level, GPGSIds.leaderboard_leaderboard,(bool success) =>
             {
                 if (success == true)
                 {
