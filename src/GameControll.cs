@@ -128,27 +128,27 @@ public class GameControll : MonoBehaviour {
 	}
 
 	bool MonsterDropUpdate() {
-		float someFloat1 = Random.Range(0f, 100f);
-		float somefloat2;
+		float rnd = Random.Range(0f, 100f);
+		float dropRate;
 		if (Random.Range(0, 2) == 0 && monster.curMonsterStatus.dropID != -1) {
-			somefloat2 = allItems.allSwords[monster.curMonsterStatus.dropID].dropRate;
+			dropRate = allItems.allSwords[monster.curMonsterStatus.dropID].dropRate;
 			if(playerAtributes.swords[monster.curMonsterStatus.dropID] == 0) {
-				if(someFloat1 <= somefloat2) {
+				if(rnd <= dropRate) {
 					PauseNewItem();
 					return true;
 				}
-			} else if(someFloat1 <= (somefloat2 * (1f / Mathf.Pow(2, playerAtributes.swords[monster.curMonsterStatus.dropID])))) {
+			} else if(rnd <= (dropRate * (1f / Mathf.Pow(2, playerAtributes.swords[monster.curMonsterStatus.dropID])))) {
 				PauseNewItem();
 				return true;
 			}
 		} else if(monster.curMonsterStatus.dropIDShield != -1){
-			somefloat2 = allItems.allShields[monster.curMonsterStatus.dropIDShield].dropRate;
+			dropRate = allItems.allShields[monster.curMonsterStatus.dropIDShield].dropRate;
 			if(playerAtributes.shields[monster.curMonsterStatus.dropIDShield] == 0) {
-				if(someFloat1 <= somefloat2) {
+				if(rnd <= dropRate) {
 					PauseNewItemShield();
 					return true;
 				}
-			} else if(someFloat1 <= (somefloat2 * (1f / Mathf.Pow(2, playerAtributes.shields[monster.curMonsterStatus.dropIDShield])))) {
+			} else if(rnd <= (dropRate * (1f / Mathf.Pow(2, playerAtributes.shields[monster.curMonsterStatus.dropIDShield])))) {
 				PauseNewItemShield();
 				return true;
 			}
