@@ -23,10 +23,10 @@ public class ShieldShopItem : MonoBehaviour
     private void Start()
     {
         curShield = new ShieldStatus();
-        UpdateCurSword();
+        UpdateCurShield();
     }
 
-    public void UpdateCurSword()
+    public void UpdateCurShield()
     {
         curShield.Name = allItems.allShields[i].Name;
         curShield.level = playerAtributes.shields[i];

@@ -66,7 +66,7 @@ public class SwordShopScript : MonoBehaviour
             playerAtributes.coins = playerAtributes.coins - shieldSI[id].curShield.price;
             playerAtributes.shields[id] = playerAtributes.shields[id] + 1;
             textCoins.text = playerAtributes.coins.ToString();
-            shieldSI[id].UpdateCurSword();
+            shieldSI[id].UpdateCurShield();
         }
     }
 
