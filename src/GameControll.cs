@@ -234,7 +234,7 @@ public class GameControll : MonoBehaviour {
 		contadorCanClick = 0f;
 		player.ResetExpLevel();
 		player.character.InitLifeBar(playerAtributes.level*2);
-		playerAtributes.curLife = (int)barScriptPlayer.life.curLife;
+		playerAtributes.curLife = barScriptPlayer.life.curLife;
 		goDead.transform.GetChild(0).GetComponent<Text>().text = "PENALITY:\n-YOU LOSE YOUR EXP PROGRESS\n-YOU LOSE 25% OF TOTAL COINS\n";
 		if(Random.Range(0, 100) < 30) {
 			playerAtributes.LossSword();
@@ -382,7 +382,7 @@ public class GameControll : MonoBehaviour {
 	}
 
 	public void Leave(int scene) {
-		playerAtributes.curLife = (int)barScriptPlayer.life.curLife;
+		playerAtributes.curLife = barScriptPlayer.life.curLife;
 		playerAtributes.SaveAtributes();
 		SceneManager.LoadScene(scene);
 	}

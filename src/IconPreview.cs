@@ -13,7 +13,7 @@ public class IconPreview : MonoBehaviour
             icon = new GameObject("icon" + i);
             icon.transform.SetParent(gameObject.transform);
             icon.AddComponent<RectTransform>();
-            var img = icon.AddComponent<Image>();
+            icon.AddComponent<Image>();
             icon.GetComponent<Image>().sprite = icons[i];
         }
     }

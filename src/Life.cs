@@ -40,8 +40,7 @@ public class Life
 	{
 		if (totalLife != 0)
 		{
-			float per = (float)(curLife - inicio) / (float)(totalLife - inicio);
-			return per;
+			return (float)(curLife - inicio) / (totalLife - inicio);
 		}
 		else
 			return 0;			

@@ -44,9 +44,7 @@ public class Player : MonoBehaviour {
 
 	private long GetExpLevel(long level)
 	{
-		long exp = (25 * (level * level * level - 6 * (level * level) + 17 * level - 12)) / 3;
-
-		return exp;
+		return (25 * (level * level * level - 6 * (level * level) + 17 * level - 12)) / 3;
 	}
 	public void ResetExpLevel()
 	{
