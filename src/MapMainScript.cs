@@ -9,7 +9,7 @@ public class MapMainScript : MonoBehaviour {
 
 	public GameObject[] gosMonsters;
 
-	private Transform goDots;
+	private Transform trDots;
 
 	private PlayerAtributes playerAtributes;
 	private AllItems allItems;
@@ -29,7 +29,7 @@ public class MapMainScript : MonoBehaviour {
 
 		trParents = new Transform[4];
 
-		goDots = transform.GetChild(0).GetChild(5);
+		trDots = transform.GetChild(0).GetChild(5);
 
 		trParents[0] = transform.GetChild(0).GetChild(6);
 		trParents[1] = transform.GetChild(0).GetChild(7);
@@ -61,7 +61,7 @@ public class MapMainScript : MonoBehaviour {
 			if (mapSave.fasesMinLevel[index] > playerAtributes.level)
 			{
 				trParents[0].GetChild(i).gameObject.SetActive(false);
-				goDots.GetChild(index).gameObject.SetActive(false);
+				trDots.GetChild(index).gameObject.SetActive(false);
 			}
 			index++;
 		}
@@ -70,7 +70,7 @@ public class MapMainScript : MonoBehaviour {
 			if (mapSave.fasesMinLevel[index] > playerAtributes.level || mapSave.bossConclude[0] == 0)
 			{
 				trParents[1].GetChild(i).gameObject.SetActive(false);
-				goDots.GetChild(index).gameObject.SetActive(false);
+				trDots.GetChild(index).gameObject.SetActive(false);
 			}
 			index++;
 		}
@@ -79,7 +79,7 @@ public class MapMainScript : MonoBehaviour {
 			if (mapSave.fasesMinLevel[index] > playerAtributes.level || mapSave.bossConclude[1] == 0)
 			{
 				trParents[2].GetChild(i).gameObject.SetActive(false);
-				goDots.GetChild(index).gameObject.SetActive(false);
+				trDots.GetChild(index).gameObject.SetActive(false);
 			}
 			index++;
 		}
@@ -88,7 +88,7 @@ public class MapMainScript : MonoBehaviour {
 			if (mapSave.fasesMinLevel[index] > playerAtributes.level || mapSave.bossConclude[2] == 0)
 			{
 				trParents[3].GetChild(i).gameObject.SetActive(false);
-				goDots.GetChild(index).gameObject.SetActive(false);
+				trDots.GetChild(index).gameObject.SetActive(false);
 			}
 			index++;
 		}
