@@ -13,8 +13,8 @@ public class IconPreview : MonoBehaviour
             icon = new GameObject("icon" + i);
             icon.transform.SetParent(gameObject.transform);
             icon.AddComponent<RectTransform>();
-            icon.AddComponent<Image>();
-            icon.GetComponent<Image>().sprite = icons[i];
+            var img = icon.AddComponent<Image>();
+            img.sprite = icons[i];
         }
     }
 
